@@ -157,6 +157,9 @@ namespace CustomButton
                 y = (this.Height - sizeWH.Height) / 2;
 
             g.DrawString(this.Text, size, t, x, y);
+            b.Dispose();
+            t.Dispose();
+            p.Dispose();
         }
     }
 
