@@ -123,9 +123,9 @@ namespace CustomButton
             Pen p;
             SolidBrush b, t;
             //Obtains the Font and Size of the text
-            Font size = this.Font;
+            Font font = this.Font;
             SizeF sizeWH = new SizeF();
-            sizeWH = e.Graphics.MeasureString(this.Text, size);
+            sizeWH = e.Graphics.MeasureString(this.Text, font);
             float x, y;
 
 
@@ -156,7 +156,7 @@ namespace CustomButton
             if (sizeWH.Height < this.Height)
                 y = (this.Height - sizeWH.Height) / 2;
 
-            g.DrawString(this.Text, size, t, x, y);
+            g.DrawString(this.Text, font, t, x, y);
             b.Dispose();
             t.Dispose();
             p.Dispose();
