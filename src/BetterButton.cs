@@ -124,8 +124,7 @@ namespace CustomButton
             SolidBrush b, t;
             //Obtains the Font and Size of the text
             Font font = this.Font;
-            SizeF sizeWH = new SizeF();
-            sizeWH = e.Graphics.MeasureString(this.Text, font);
+            SizeF sizeWH = e.Graphics.MeasureString(this.Text, font);
             float x, y;
 
 
